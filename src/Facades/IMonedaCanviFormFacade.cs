@@ -1,4 +1,3 @@
-using MyApp.Facade.UI.Globals;
 using MyApp.Monedes.StdFormPlugin.Data.Models;
 using MyApp.Monedes.StdFormPlugin.Data.Requests;
 using MyApp.Monedes.StdFormPlugin.Data.Responses;

@@ -2,7 +2,6 @@ using MyApp.Common.Wrapper;
 using MyApp.Monedes.StdFormPlugin.Data.Models;
 using MyApp.Monedes.StdFormPlugin.Data.Responses;
 using MyApp.Monedes.StdSharedPlugin.Data.Requests;
-using MyApp.Facade.UI.Globals;
 using MyApp.Facade.UI.Abstractions.Infrastructure;
 
 namespace MyApp.Monedes.StdFormPlugin.Facades;
