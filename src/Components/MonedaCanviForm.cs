@@ -6,7 +6,6 @@ using Microsoft.AspNetCore.Components.Rendering;
 using MyApp.BlazorComponents;
 using MyApp.BlazorComponents.DialogsWindows;
 using MyApp.BlazorComponents.Navigation;
-using MyApp.Monedes.StdFormPlugin.ViewModels;
 
 namespace MyApp.Monedes.StdFormPlugin.Components;
 
@@ -35,8 +34,7 @@ public class MonedaCanviForm : MonedaCanviFormBase
             // Closing goes through the controller, so it can react to unsaved changes, for example
             // by showing the confirmation popup below instead of closing.
             builder.AddAttribute(4, "OnClosing", EventCallback.Factory.Create<PopupClosingEventArgs>(this, Controller.PopupClosingAsync));
-            // This uses the bool overload of HandleValidSubmitAsync, separate from the EditContext
-            // overload that the EditForm calls.
+            // Saving from the popup calls the same parameterless HandleValidSubmitAsync as the EditForm.
             builder.AddAttribute(5, "OnSaving", EventCallback.Factory.Create<bool>(this, Controller.HandleValidSubmitAsync));
             builder.AddAttribute(6, "ChildContent", (RenderFragment)RenderPopupContent);
             builder.CloseComponent();

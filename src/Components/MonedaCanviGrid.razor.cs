@@ -6,9 +6,6 @@ using MyApp.Monedes.StdFormPlugin.Data.Models;
 using MyApp.Monedes.StdFormPlugin.Data.Requests;
 using MyApp.Monedes.StdSharedPlugin.Data.Requests;
 using System.Linq.Expressions;
-using MyApp.Common.ObjectExtend.Linq;
-using MyApp.Monedes.StdFormPlugin.Application.UseCases.Controllers;
-using MyApp.Monedes.StdSharedPlugin.Application.UseCases.Controllers.States;
 using MyApp.Monedes.StdSharedPlugin.Data.Dtos;
 
 namespace MyApp.Monedes.StdFormPlugin.Components {

@@ -12,7 +12,6 @@ using MyApp.Monedes.StdFormPlugin.Facades;
 using MyApp.Monedes.StdFormPlugin.Extensions.Mappings;
 using MyApp.Monedes.StdSharedPlugin.App.Translations;
 using MyApp.Monedes.StdSharedPlugin.Data.Requests;
-using MyApp.Monedes.StdSharedPlugin.Data.Responses;
 
 using System.ComponentModel;
 
