@@ -6,6 +6,8 @@ using MonedesHost;
 using MonedesHost.Components;
 
 var builder = WebApplication.CreateBuilder(args);
+// Serves the framework script from the build output in any environment, as `dotnet run` starts it.
+builder.WebHost.UseStaticWebAssets();
 builder.Host.UseServiceProviderFactory(new AutofacServiceProviderFactory());
 builder.Host.ConfigureContainer<ContainerBuilder>(HostSetup.ConfigureContainer);
 builder.Services.AddRazorComponents().AddInteractiveServerComponents();
