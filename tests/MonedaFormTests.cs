@@ -85,7 +85,7 @@ public class MonedaFormTests : PluginTestBase
         form.Find("input[name=nommoneda_textbox]").Change("Una altra");
         form.Find("button[name=Guardar]").Click();
 
-        form.WaitForAssertion(() => Assert.Equal(AdsToastLevel.Error, Toasts[^1].Level));
+        form.WaitForAssertion(() => Assert.Equal(new AdsToast("Error en l'operació de base de dades!", AdsToastLevel.Error), Toasts[^1]));
         Assert.Equal("Euro", NomOf("EUR"));
         Assert.Empty(form.FindAll("#canvis-tab"));
     }

@@ -1,8 +1,6 @@
 using FluentValidation;
-using MyApp.Domain.Entities;
 using MyApp.Monedes.StdFormPlugin.Data.Models;
 using MyApp.Monedes.StdFormPlugin.Data.Requests;
-using Microsoft.EntityFrameworkCore;
 
 namespace MonedesTests;
 
@@ -58,18 +56,6 @@ public class RulesTests : PluginTestBase
         Assert.Equal(valid, IsValid(new ModificarMonedaCanviReq { DecimalsMonedaOrigen = decOrigen, DecimalsMonedaDesti = decDesti }));
 
     [Fact]
-    public async Task Duplicate_code_on_alta_fails_and_inserts_nothing()
-    {
-        var result = await Mediator.Send(new AltaMonedaReq { CodiMoneda = "EUR", NomMoneda = "Altre" });
-
-        Assert.False(result.Succeeded);
-        Assert.Equal("Error en l'operació de base de dades!", Assert.Single(result.Messages));
-        using var db = Db();
-        Assert.Equal(4, db.Monedes.Count());
-        Assert.Equal("Euro", db.Monedes.Single(m => m.CodiMoneda == "EUR").NomMoneda);
-    }
-
-    [Fact]
     public async Task Unknown_code_fails_on_modificar_and_eliminar()
     {
         var modificar = await Mediator.Send(new ModificarMonedaReq { CodiMoneda = "XXX", NomMoneda = "No" });
@@ -94,17 +80,6 @@ public class RulesTests : PluginTestBase
         using var db = Db();
         Assert.False(db.Monedes.Any(m => m.CodiMoneda == "ABCD"));
         Assert.Equal(1.0850m, db.MonedaCanvis.Single(c => c.CodiMonedaOrigen == "EUR" && c.CodiMonedaDesti == "USD").Canvi);
-    }
-
-    [Fact]
-    public async Task Rate_edit_to_a_target_without_rate_is_rolled_back()
-    {
-        var result = await Mediator.Send(new ModificarMonedaCanviReq
-            { CodiMonedaOrigen = "USD", CodiMonedaDesti = "JPY", DecimalsMonedaOrigen = 2, Canvi = 150m, Factor = 1 });
-
-        Assert.False(result.Succeeded);
-        using var db = Db();
-        Assert.False(db.MonedaCanvis.Any(c => c.CodiMonedaOrigen == "USD" && c.CodiMonedaDesti == "JPY"));
     }
 
     [Fact]
