@@ -1,4 +1,3 @@
-using AutoMapper;
 using MediatR;
 using MyApp.Monedes.StdFormPlugin.Data.Requests;
 using MyApp.Monedes.StdFormPlugin.Data.Responses;
@@ -13,15 +12,13 @@ public class MonedaCanviGridFacade : IMonedaCanviGridFacade
     #region Properties
 
     private IMediator _mediator;
-    private IMapper _mapper;
 
     #endregion
     #region Constructors
 
-    public MonedaCanviGridFacade(IMediator mediator, IMapper mapper)
+    public MonedaCanviGridFacade(IMediator mediator)
     {
         _mediator = mediator ?? throw new ArgumentNullException("Mediator not injected!");
-        _mapper = mapper ?? throw new ArgumentNullException("Mapper not injected!");
     }
 
     #endregion
