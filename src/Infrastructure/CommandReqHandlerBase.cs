@@ -10,6 +10,9 @@ public abstract class CommandReqHandlerBase<TEntity, TReq, TRes> : ReqHandlerBas
 {
     #region Properties
 
+    // Codi per a un registre que no existeix (cap fila afectada)
+    protected const int NotFoundDbResult = 0;
+
     protected int DbIResult { get; set; }
 
     #endregion

@@ -68,9 +68,9 @@ internal class EliminarMonedaReqHandler : EliminarReqHandlerBase<Moneda, Elimina
 
         // Vigilar que la moneda existeix
         var moneda = await ctx.FindAsync<Moneda>(req.CodiMoneda);
-        // An unknown code is not an error in the save itself; it is answered with the current
-        // DbIResult and no delete is done.
-        if (moneda == null) return await FailedResponseAsync(DbIResult);
+        // An unknown code is not an error in the save itself; it is answered as not found and no
+        // delete is done.
+        if (moneda == null) return await FailedResponseAsync(NotFoundDbResult);
 
         // Only marks the entity as deleted; the row goes when SaveChanges runs, and stays if the
         // transaction is rolled back.

@@ -72,9 +72,8 @@ internal class ModificarMonedaCanviReqHandler : ModificarReqHandlerBase<MonedaCa
 
         //Vigila que la moneda origen existeix
         var moneda = await ctx.FindAsync<Moneda>( req.CodiMonedaOrigen );
-        // DbIResult still holds whatever the base set before SaveChanges, so the failure code for
-        // a missing origin currency comes from there.
-        if (moneda == null) return await FailedResponseAsync(DbIResult);
+        // A missing origin currency is reported as not found.
+        if (moneda == null) return await FailedResponseAsync(NotFoundDbResult);
 
         // The returned MonedaCanvi is not used; the change is tracked through the loaded Moneda
         // and saved with it.

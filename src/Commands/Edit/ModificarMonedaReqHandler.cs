@@ -69,9 +69,9 @@ internal class ModificarMonedaReqHandler : ModificarReqHandlerBase<Moneda, Modif
 
         //Vigila que la moneda existeix
         var moneda = await ctx.FindAsync<Moneda>(req.CodiMoneda);
-        // The currency code is the key for the lookup; if it is missing, the current DbIResult is
-        // reported as the failure code.
-        if (moneda == null) return await FailedResponseAsync(DbIResult);
+        // The currency code is the key for the lookup; if it is missing, the failure is reported
+        // as not found.
+        if (moneda == null) return await FailedResponseAsync(NotFoundDbResult);
 
         // Changes are applied to the tracked entity, so SaveChanges writes them without an
         // explicit Update call.
