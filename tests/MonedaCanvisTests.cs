@@ -1,8 +1,12 @@
 using Bunit;
+using Microsoft.AspNetCore.Components;
 using MonedesHost;
+using MyApp.Common.Enums;
 using MyApp.Domain.Entities;
 using MyApp.Monedes.StdFormPlugin.Components;
+using MyApp.Monedes.StdFormPlugin.Controllers;
 using MyApp.Monedes.StdFormPlugin.Data.Models;
+using MyApp.Monedes.StdSharedPlugin.Data.Requests;
 
 namespace MonedesTests;
 
@@ -84,5 +88,22 @@ public class MonedaCanvisTests : PluginTestBase
 
         form.WaitForAssertion(() => Assert.Empty(form.FindAll(".AdsFormPopup")));
         Assert.Equal(0.8550m, Rate("GBP").Canvi);
+    }
+
+    [Fact]
+    public async Task Rate_popup_opened_again_after_leaving_unsaved_starts_clean()
+    {
+        var controller = Services.GetRequiredService<IMonedaCanviFormController>();
+        var root = new MonedaRootModel { Id = HostSetup.EurId, CodiMoneda = "EUR" };
+        var pkeys = new MonedaCanviPkeysReq { CodiMonedaOrigen = "EUR", CodiMonedaDesti = "GBP" };
+        await controller.InitFormAsync(root, FormAction.Edit, pkeys, EventCallback.Empty);
+        controller.EditModel.Canvi = 0.9m;
+        await controller.TancarFormAsync();
+        await controller.OnAcceptTancarAsync();
+
+        await controller.InitFormAsync(root, FormAction.Edit, pkeys, EventCallback.Empty);
+
+        Assert.False(controller.GetCanSave());
+        Assert.False(controller.GetTancarPopupVisible());
     }
 }

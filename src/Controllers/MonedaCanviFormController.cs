@@ -92,9 +92,9 @@ public class MonedaCanviFormController : IMonedaCanviFormController, IDisposable
         OnFormIsClosing = onFormIsClosing;
         _formAction = formAction;
 
-        // Opens the popup with groups expanded and the loading flag set until the model arrives;
-        // the other flags keep their current values.
-        SetUIFlags(MostrarSortirPopupVisible, IsDirty, true, true, IsValidationFlyoutOpen,
+        // Opens the popup clean, with no exit prompt, groups expanded and the loading flag set until
+        // the model arrives; the validation flags keep their current values.
+        SetUIFlags(false, false, true, true, IsValidationFlyoutOpen,
             IsValidationFlyoutButtonVisible, true);
 
         MonedaCanviModel model = null;
@@ -175,8 +175,7 @@ public class MonedaCanviFormController : IMonedaCanviFormController, IDisposable
     }
     private async Task CloseFormAsync()
     {
-        // Only hides the popup; dirty and the other flags are kept, so they remain if the form is
-        // opened again on this instance.
+        // Only hides the popup; the flags are kept, and InitFormAsync clears dirty and the exit prompt.
         SetUIFlags(MostrarSortirPopupVisible, IsDirty, ExpandGroups, IsLoadingForm, IsValidationFlyoutOpen,
             IsValidationFlyoutButtonVisible, false);
 
