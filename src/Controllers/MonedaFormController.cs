@@ -75,7 +75,7 @@ public class MonedaFormController : IMonedaFormController, IDisposable
 
     public async Task<bool> ValidaRegistreExisteixPerSessioAsync(Guid id)
     {
-        var existeix = await _facade.ValiadRegistreExisteixPerSessioAsync(id);
+        var existeix = await _facade.ValidaRegistreExisteixPerSessioAsync(id);
         if (!existeix)
         {
             DisplayToast(await Result<int>.FailAsync(ResultErrorCodes.Default, _trad["El registre no existeix!"]));

@@ -14,7 +14,7 @@ public interface IMonedaFormFacade : IAltaFormFacade<AltaMonedaRes,MonedaModel>,
     /// <summary>
     /// Checks whether the record with this id exists before the form works on it.
     /// </summary>
-    Task<bool> ValiadRegistreExisteixPerSessioAsync(Guid id);
+    Task<bool> ValidaRegistreExisteixPerSessioAsync(Guid id);
     Task<MonedaModel> InitAltaModelAsync();
     Task<MonedaModel> InitModificarModelAsync(Guid id);
     /// <summary>

@@ -64,7 +64,7 @@ public class MonedaFormFacade : IMonedaFormFacade
         return model!;
     }
 
-    public async Task<bool> ValiadRegistreExisteixPerSessioAsync(Guid id) =>
+    public async Task<bool> ValidaRegistreExisteixPerSessioAsync(Guid id) =>
         (await _mediator.Send(new ObtenirMonedaModificarReq { Id = id })).Data != null;
 
     #endregion
