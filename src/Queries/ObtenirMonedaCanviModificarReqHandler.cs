@@ -55,13 +55,13 @@ public class ObtenirMonedaCanviModificarReqHandler :
         MonedaCanviModel? model = null;
         // Tracked query, unlike the tabular list; only the first match is used if the pair is not
         // unique.
-        MonedaCanvi? adreca = await ctx.Set<MonedaCanvi>().Where(new GetMonedaCanviSpc(req.CodiMonedaOrigen, req.CodiMonedaDesti).ToExpression())
+        MonedaCanvi? canvi = await ctx.Set<MonedaCanvi>().Where(new GetMonedaCanviSpc(req.CodiMonedaOrigen, req.CodiMonedaDesti).ToExpression())
             .FirstOrDefaultAsync(cancellationToken);
         // When no rate exists for the pair the result is still a success, carrying a null model,
         // so callers must check for null rather than for failure.
-        if (adreca != null)
+        if (canvi != null)
         {
-            model = _mapper.Map<MonedaCanviModel>(adreca);
+            model = _mapper.Map<MonedaCanviModel>(canvi);
         }
 
         return await SuccedResponseAsync(model);

@@ -77,7 +77,7 @@ internal class ModificarMonedaCanviReqHandler : ModificarReqHandlerBase<MonedaCa
 
         // The returned MonedaCanvi is not used; the change is tracked through the loaded Moneda
         // and saved with it.
-        ModificarAdreca(moneda, req);
+        ModificarCanvi(moneda, req);
 
         DbIResult = await ctx.SaveChangesAsync(cancellationToken);
         // Commit only when the base judges the SaveChanges count a success; otherwise roll back,
@@ -128,7 +128,7 @@ internal class ModificarMonedaCanviReqHandler : ModificarReqHandlerBase<MonedaCa
         _logger.LogError(ex, message);
     }
 
-    private MonedaCanvi ModificarAdreca(Moneda moneda, ModificarMonedaCanviReq req )
+    private MonedaCanvi ModificarCanvi(Moneda moneda, ModificarMonedaCanviReq req )
     {
         return moneda.ModificarCanvi( req.CodiMonedaDesti, req.DecimalsMonedaOrigen, req.DecimalsMonedaDesti,req.Canvi, req.Factor );
     }
