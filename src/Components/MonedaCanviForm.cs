@@ -77,7 +77,7 @@ public class MonedaCanviForm : MonedaCanviFormBase
     {
         builder.OpenComponent<EditForm>(0);
         builder.AddAttribute(1, "name", "monedacanvi_form");
-        builder.AddAttribute(2, "Model", (object)Controller.EditModel);
+        builder.AddAttribute(2, "Model", Controller.EditModel);
         builder.AddAttribute(3, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, Controller.HandleValidSubmitAsync));
         builder.AddAttribute(4, "OnInvalidSubmit", EventCallback.Factory.Create<EditContext>(this, Controller.HandleInvalidSubmitAsync));
         // The EditContext argument is ignored. The content reads Controller directly and binds
