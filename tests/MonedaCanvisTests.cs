@@ -11,8 +11,8 @@ using MyApp.Monedes.StdSharedPlugin.Data.Requests;
 namespace MonedesTests;
 
 /// <summary>
-/// The Canvis tab of a currency and the popup that edits one exchange rate: jobs 8 and 9, and the
-/// popup's unsaved-changes guard of job 6.
+/// The Canvis tab of a currency and the popup that edits one exchange rate, with the popup's
+/// unsaved-changes guard.
 /// </summary>
 public class MonedaCanvisTests : PluginTestBase
 {

@@ -10,7 +10,8 @@ using MyApp.Monedes.StdFormPlugin.Components;
 namespace MonedesTests;
 
 /// <summary>
-/// The currency form as the host page renders it: jobs 1 to 7.
+/// The currency form as the host page renders it, from the menu entry to new, edit, clone, delete,
+/// the unsaved-changes guard and an unknown id.
 /// </summary>
 public class MonedaFormTests : PluginTestBase
 {

@@ -5,7 +5,7 @@ using MyApp.Monedes.StdFormPlugin.Data.Requests;
 namespace MonedesTests;
 
 /// <summary>
-/// The rules and error paths the jobs rest on: the validators' limits and the handlers' failures, through
+/// The rules and error paths the screens rest on: the validators' limits and the handlers' failures, through
 /// the validators and the MediatR pipeline that PluginModule registers.
 /// </summary>
 public class RulesTests : PluginTestBase
